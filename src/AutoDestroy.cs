@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Removes the object once it is more than 10 units behind the player, measured on the player's
+/// height plane.
+/// </summary>
+public class AutoDestroy : MonoBehaviour {
+
+	private PlayerController playerController;
+	private Transform playerTransform, playerVisualTransform;
+	private float curDistance, dot;
+
+	private void OnEnable()
+	{
+		playerController = GameObject.FindWithTag("Player").GetComponent<PlayerController>();
+		playerTransform = GameObject.FindWithTag("Player").GetComponent<Transform>();
+		playerVisualTransform = GameObject.FindWithTag("CrayonVisual").GetComponent<Transform>();
+	}
+	
+	private void LateUpdate()
+	{
+		if(playerController.alive)
+		{
+			Vector3 v1 = playerVisualTransform.position;
+			Vector3 v2 = transform.position;
+			// Flattening Y keeps height differences from affecting the distance.
+			v2.y = v1.y;
+			Vector3 diff = v2-v1;
+			curDistance = diff.magnitude;
+			Vector3 diffNormalized = diff.normalized;
+			dot = Vector3.Dot(diffNormalized,playerTransform.forward);
+			// A negative dot means the object lies behind the player's facing direction.
+			if(dot < 0 && curDistance > 10)
+				Destroy(gameObject);
+		}
+	}
+}

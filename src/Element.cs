@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Element : MonoBehaviour
+{
+	public bool m_IsActive = false;
+
+	private void OnBecameInvisible() 
+	{
+	}
+}

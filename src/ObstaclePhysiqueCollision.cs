@@ -1,0 +1,63 @@
+using UnityEngine;
+
+/// <summary>
+/// Trigger-based hurt: damage repeats every physics step while overlapping, and the obstacle is
+/// retired once left behind.
+/// </summary>
+public class ObstaclePhysiqueCollision : MonoBehaviour {
+
+	private PlayerController playerController;
+	private Transform playerTransform, playerVisualTransform;
+	public int hurtType = 1;
+	private float curDistance, dot;
+	private ObstaclesGenerator obstaclesGenerator;
+
+	private void OnEnable()
+	{
+		playerController = GameObject.FindWithTag("Player").GetComponent<PlayerController>();
+		playerTransform = GameObject.FindWithTag("Player").GetComponent<Transform>();
+		playerVisualTransform = GameObject.FindWithTag("CrayonVisual").GetComponent<Transform>();
+		obstaclesGenerator = GameObject.FindWithTag("Generator").GetComponent<ObstaclesGenerator>();
+	}
+
+	private void OnTriggerEnter(Collider other)
+	{
+	}
+
+	private void OnTriggerStay(Collider other)
+	{
+		if(other.tag == "CrayonVisual" && playerController.alive)
+		{
+			playerController.Hurt(gameObject, hurtType);
+		}
+	}
+
+	private void OnTriggerExit(Collider other)
+	{
+		if(other.tag == "CrayonVisual" && playerController.alive)
+		{
+			playerController.StopHurting();
+		}
+	}
+
+	private void LateUpdate()
+	{
+		if(playerController.alive)
+		{
+			Vector3 v1 = playerVisualTransform.position;
+			Vector3 v2 = transform.position;
+			v2.y = v1.y;
+			Vector3 diff = v2-v1;
+			curDistance = diff.magnitude;
+			Vector3 diffNormalized = diff.normalized;
+			dot = Vector3.Dot(diffNormalized,playerTransform.forward);
+			// Same rule as elsewhere: behind the player and more than 10 units away on the
+			// flattened plane.
+			if(dot < 0 && curDistance > 10)
+			{
+				Destroy(gameObject);
+				obstaclesGenerator.ObstacleDestoyed();
+			}
+		}
+	}
+}

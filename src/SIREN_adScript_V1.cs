@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class SIREN_adScript_V1 : MonoBehaviour
+{
+}
