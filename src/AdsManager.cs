@@ -13,6 +13,7 @@ public class AdsManager : BaseGameManager<AdsManager>
 	private RewardBasedVideoAd rewardBasedVideo;
 	private int nbFail;
 	private bool isVideoReady;
+	private Action<bool> videoCallback;
 
 	public static AdsManager instance;
 
@@ -158,10 +159,8 @@ public class AdsManager : BaseGameManager<AdsManager>
 
 		// Create an empty ad request.
 		AdRequest request = new AdRequest.Builder().Build();
-		rewardBasedVideo.LoadAd(request, adUnitId);
-		// The flag is reset after the load call; a load-completed event raised before this line
-		// would leave it false.
 		isVideoReady = false;
+		rewardBasedVideo.LoadAd(request, adUnitId);
 	}
 
 	public bool IsVideoReady()
@@ -182,13 +181,14 @@ public class AdsManager : BaseGameManager<AdsManager>
 	}
 
 	/// <summary>
-	/// The callback is never invoked; the reward outcome arrives through the rewarded and closed
-	/// handlers instead.
+	/// The callback gets the outcome: true when the video rewards, false when it closes without a
+	/// reward.
 	/// </summary>
 	public void ShowVideo(Action<bool> callback)
 	{
 		if (rewardBasedVideo.IsLoaded())
 		{
+			videoCallback = callback;
 			rewardBasedVideo.Show();
 		}
 		else
@@ -217,6 +217,7 @@ public class AdsManager : BaseGameManager<AdsManager>
 	public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
 	{
 		print("HandleRewardBasedVideoClosed event received ");
+		EndVideo(false);
 		// Looks up the persistent game manager by object name; renaming that object breaks this
 		// lookup.
 		SIREN_gameManager_V1 gameManager = GameObject.Find("gameManagerDDOL").GetComponent<SIREN_gameManager_V1>();
@@ -231,6 +232,18 @@ public class AdsManager : BaseGameManager<AdsManager>
 		// a plain close.
 		gameManager.ActivateTapGameObject(true, true);
 		BaseSceneManager<UI>.Instance.ReviveSuccessful(true);
+		EndVideo(true);
+	}
+
+	// Hands the outcome to the ShowVideo(callback) caller once: the rewarded event comes before the closed one.
+	private void EndVideo(bool rewarded)
+	{
+		Action<bool> callback = videoCallback;
+		videoCallback = null;
+		if (callback != null)
+		{
+			callback(rewarded);
+		}
 	}
 
 	public void HandleInterstitialClosed(object sender, EventArgs args)

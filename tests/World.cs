@@ -25,6 +25,35 @@ public abstract class World : IDisposable
             Engine.Frame(Program.FrameTime);
     }
 
+    protected static PlayerController Kart => GameObject.FindWithTag("Player").GetComponent<PlayerController>();
+    protected static Transform Visual => GameObject.FindWithTag("CrayonVisual").transform;
+    protected static SIREN_gameManager_V1 GameManager => GameObject.FindWithTag("Game Manager").GetComponent<SIREN_gameManager_V1>();
+    protected static bool Shown(string name) => GameObject.Find(name) != null;
+    protected static string Label(string name) => Find<Text>(name).text;
+
+    // The overlay's button call; the engine acts on it in the next frame.
+    protected static void Tap()
+    {
+        Find<SIREN_detectPreTap_V1>("detectPreTap").TapToPlayOrContinue();
+        Engine.Frame(Program.FrameTime);
+    }
+
+    protected static void RunToDeath()
+    {
+        for (int i = 0; Kart.alive && i < 2400; i++)
+            Engine.Frame(Program.FrameTime);
+        Assert.False(Kart.alive);
+    }
+
+    protected static string Printed(Action action)
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { action(); } finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
     protected static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
     protected static GameObject[] Obstacles() =>
