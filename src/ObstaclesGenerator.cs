@@ -11,7 +11,7 @@ public class ObstaclesGenerator : MonoBehaviour {
 	public GameObject[] obstaclesPrefab;
 	private float generationInteval = 0.05f;
 	private float currentSpawnerZPosition = 10f;
-	private int nbObstaclesInLevel = 0, nbObstaclesSpawned = 0, gamePlaySequence = 0;
+	private int nbObstaclesInLevel = 0, nbObstaclesSpawned = 0, gamePlaySequence = 1;
 
 	private void OnEnable()
 	{

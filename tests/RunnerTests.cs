@@ -285,7 +285,7 @@ public class RunnerTests : World
         Assert.True(rewarded);
     }
 
-    // The difficulty goes up every 50 spawns after the first 99 (sequence 0 counts as 1), each with its own weights.
+    // The difficulty goes up every 50 spawns, spawn 50 raising it to 2, each sequence with its own weights.
     [Fact]
     public void DifficultySequencesShiftWeightToBigObstacles()
     {
@@ -299,17 +299,17 @@ public class RunnerTests : World
                 o.transform.position = new Vector3(0, 0, -1000);
                 o.GetComponentInChildren<Move>()?.SetStartZPosition(-1000);
             }
-            if (kinds.Count == 99 || kinds.Count == 100)
-                Assert.Equal(kinds.Count / 100 + 1, generator.GetGamePlaySequence());
+            if (kinds.Count == 49 || kinds.Count == 50)
+                Assert.Equal(kinds.Count / 50 + 1, generator.GetGamePlaySequence());
             Engine.Frame(Program.FrameTime);
         }
         Assert.Equal(4, generator.GetGamePlaySequence());
 
         double Share(int from, int to, string kind) => kinds.Where(k => k.Key >= from && k.Key < to).Count(k => k.Value == kind) / (double)(to - from);
-        Assert.InRange(Share(1, 100, "Mini"), 0.6, 0.8);
-        Assert.InRange(Share(100, 150, "Normal"), 0.25, 0.55);
-        Assert.InRange(Share(150, 200, "Big"), 0.25, 0.55);
-        Assert.InRange(Share(200, 400, "Big"), 0.4, 0.6);
-        Assert.InRange(Share(200, 400, "Moving"), 0.12, 0.28);
+        Assert.InRange(Share(1, 50, "Mini"), 0.55, 0.85);
+        Assert.InRange(Share(50, 100, "Normal"), 0.25, 0.55);
+        Assert.InRange(Share(100, 150, "Big"), 0.25, 0.55);
+        Assert.InRange(Share(150, 400, "Big"), 0.4, 0.6);
+        Assert.InRange(Share(150, 400, "Moving"), 0.12, 0.28);
     }
 }
