@@ -34,7 +34,7 @@ public static class RunnerScene
         kart.ImpactEffect = Child(player, "ImpactEffect");
         kart.ImpactEffect.AddComponent<ParticleSystem>();
         kart.CrayonTrail = Child(player, "CrayonTrail");
-        kart.CrayonTrail.AddComponent<TrailRenderer>();
+        kart.CrayonTrail.AddComponent<TrailRenderer>().widthMultiplier = 0.15f;
         kart.CrayonTrail.AddComponent<Trail>().target = visual.transform;
         kart.goPause = Child(null, "pauseButton", false);
         kart.goPlay = Child(null, "playButton", false);
