@@ -16,6 +16,11 @@ public static class Program
 
     public static int Main(string[] args)
     {
+        if (args.Length > 0 && args[0] == "scoreboard")
+        {
+            ScoreboardScene.Play();
+            return 0;
+        }
         if (args.Length > 0)
             UnityEngine.Random.InitState(int.Parse(args[0]));
 

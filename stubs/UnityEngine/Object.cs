@@ -170,6 +170,9 @@ namespace UnityEngine
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
 
+        public int childCount => children.Count;
+        public Transform GetChild(int index) => children[index];
+
         public void Translate(Vector3 translation) => position += rotation * translation;
 
         Vector3 TransformPoint(Vector3 point)

@@ -1,5 +1,7 @@
 using Planes.Player;
+using Planes.UI;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Planes.Game
@@ -40,6 +42,7 @@ namespace Planes.Game
     public class RankingController: MonoBehaviour
     {
         [SerializeField] private bool localPlayerInTop = false;
+        private Dictionary<PlayerData, PlayerDescriptor> descriptors = new Dictionary<PlayerData, PlayerDescriptor>();
 
         /// <summary>
         /// Keys are ranks and values are players; the scoreboard reads this every frame.
@@ -51,8 +54,38 @@ namespace Planes.Game
             PlayersToDisplayInScoreboard = new Dictionary<int, PlayerDescriptor>();
         }
 
+        /// <summary>
+        /// Ranks every player by distance along Z, furthest first. The top ranks fill the scoreboard,
+        /// and the local player is added under its own rank when it is not among them.
+        /// </summary>
         private void Update()
         {
+            PlayersToDisplayInScoreboard.Clear();
+            localPlayerInTop = false;
+            List<PlayerData> ranked = FindObjectsOfType<PlayerData>().OrderByDescending(player => player.GetPosition().z).ToList();
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                PlayerDescriptor descriptor = GetDescriptor(ranked[i]);
+                if (i < ScoreboardController.scoreboardCapacity)
+                {
+                    PlayersToDisplayInScoreboard[i + 1] = descriptor;
+                    localPlayerInTop |= !descriptor.isBot;
+                }
+                else if (!descriptor.isBot && !localPlayerInTop)
+                {
+                    PlayersToDisplayInScoreboard[i + 1] = descriptor;
+                }
+            }
+        }
+
+        // One descriptor per player, kept, since the scoreboard compares them by reference.
+        private PlayerDescriptor GetDescriptor(PlayerData player)
+        {
+            if (!descriptors.ContainsKey(player))
+            {
+                descriptors[player] = player.tag == "Player" ? PlayerDescriptor.GetForPlayer(player.gameObject) : PlayerDescriptor.GetForBot(player.gameObject);
+            }
+            return descriptors[player];
         }
     }
 }

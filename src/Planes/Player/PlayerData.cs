@@ -13,6 +13,7 @@ namespace Planes.Player
 
         private void Awake()
         {
+            instanceId = gameObject.GetInstanceID();
         }
 
         void Start()

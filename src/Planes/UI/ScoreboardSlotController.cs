@@ -24,6 +24,7 @@ namespace Planes.UI
 
         private const int maxLengthUsername = 24;
         private const float speedMovement = 5;
+        private const float fadeAwayDuration = 0.5f;
         private string username;
 
         private void Update()
@@ -68,6 +69,7 @@ namespace Planes.UI
             currentRank = newRank;
 
             UpdateSpriteBackground();
+            UpdateInfo();
 
             if (currentRank != lastRank)
             {
@@ -92,6 +94,8 @@ namespace Planes.UI
 
         public void PlayFadeAwayAnimation()
         {
+            GetComponent<Animation>().Play("SlotFadeAwayAnimation");
+            Destroy(gameObject, fadeAwayDuration);
         }
 
         public void SelfDestroy()
