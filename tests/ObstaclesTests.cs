@@ -5,9 +5,9 @@ using Xunit;
 
 public class ObstaclesTests : World
 {
-    // J5: one spawn per 0.05 s from scene start, each placed beyond the last, named by kind and count.
+    // J5: one spawn per 0.05 s from scene start, each placed beyond the last, named by kind and count, 61 at most.
     [Fact]
-    public void GeneratorSpawnsNamedObstaclesAheadEveryTwentiethOfASecond()
+    public void GeneratorSpawnsNamedObstaclesAheadUpToItsCap()
     {
         RunnerScene.Open();
         Run(1f);
@@ -19,15 +19,9 @@ public class ObstaclesTests : World
         Assert.Equal(14f, z[0]);
         Assert.All(z.Zip(z.Skip(1)), p => Assert.Contains(p.Second - p.First, new[] { 4f, 8f }));
         Assert.All(spawned, o => Assert.InRange(o.transform.position.x, -3f, 3f));
-    }
 
-    // J5: while the kart waits, nothing is removed, so the spawns stop at 61 live obstacles.
-    [Fact]
-    public void GeneratorStopsAtSixtyOneLiveObstacles()
-    {
-        RunnerScene.Open();
-        Run(5f);
-
+        // While the kart waits nothing is removed, so the spawns stop at 61 live obstacles.
+        Run(4f);
         Assert.Equal(61, Obstacles().Length);
     }
 }

@@ -44,16 +44,7 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-
-        public AdSize(int width, int height)
-        {
-            Width = width;
-            Height = height;
-        }
-
-        public int Width { get; }
-        public int Height { get; }
+        public static readonly AdSize Banner = new AdSize();
     }
 
     public class AdFailedToLoadEventArgs : EventArgs
@@ -73,15 +64,11 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
-        public bool IsShowing { get; private set; }
+        public void LoadAd(AdRequest request) => Debug.Log("[ad] banner shown at the " + position);
 
-        public void LoadAd(AdRequest request)
+        public void Destroy()
         {
-            IsShowing = true;
-            Debug.Log("[ad] banner shown at the " + position);
         }
-
-        public void Destroy() => IsShowing = false;
     }
 
     public class InterstitialAd

@@ -55,8 +55,6 @@ namespace UnityEngine
             transform = (Transform)Activator.CreateInstance(components.FirstOrDefault(typeof(Transform).IsAssignableFrom) ?? typeof(Transform));
             Attach(transform);
             Engine.Register(this);
-            foreach (var type in components.Where(t => !typeof(Transform).IsAssignableFrom(t)))
-                Engine.Added(Attach((Component)Activator.CreateInstance(type)));
         }
 
         internal Component Attach(Component component)
@@ -93,11 +91,10 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
     }
 
     public class MonoBehaviour : Component
