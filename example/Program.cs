@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -32,8 +33,10 @@ public static class Program
         Run(1);
         Step("drag left");
         Drag(540, 340);
+        Status();
         Step("drag right");
         Drag(340, 700);
+        Status();
         Step("pause (the pause button)");
         Kart.Pause();
         Run(1);
@@ -54,6 +57,14 @@ public static class Program
         RunToDeath("third death");
         Step("end of the scripted play");
         return 0;
+    }
+
+    // Registers a scene and loads it, as the engine does at launch.
+    public static void OpenScene(string name, Action build)
+    {
+        Engine.AddScene(name, build);
+        SceneManager.LoadScene(name);
+        Engine.Frame(0f);
     }
 
     static PlayerController Kart => GameObject.FindWithTag("Player").GetComponent<PlayerController>();
@@ -92,14 +103,14 @@ public static class Program
     }
 
     // A tap on the overlay: its button calls TapToPlayOrContinue; the engine acts on it in the next frame.
-    static void Tap()
+    public static void Tap()
     {
         GameObject.Find("detectPreTap").GetComponent<SIREN_detectPreTap_V1>().TapToPlayOrContinue();
         Frame();
     }
 
     // A finger pressed at one x, slid to another over a quarter of a second, and lifted.
-    static void Drag(float fromX, float toX)
+    public static void Drag(float fromX, float toX)
     {
         for (int i = 0; i <= 10; i++)
         {
@@ -108,7 +119,6 @@ public static class Program
         }
         Input.SetMouse(false, new Vector3(toX, 500, 0));
         Frame();
-        Status();
     }
 
     static void RunToDeath(string death)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -10,13 +9,7 @@ public static class RunnerScene
 {
     public const string Name = "Game";
 
-    // Registers the scene and loads it, as the engine does at launch.
-    public static void Open()
-    {
-        Engine.AddScene(Name, Build);
-        SceneManager.LoadScene(Name);
-        Engine.Frame(0f);
-    }
+    public static void Open() => Program.OpenScene(Name, Build);
 
     static void Build()
     {

@@ -4,7 +4,6 @@ using Planes.Game;
 using Planes.Player;
 using Planes.UI;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
@@ -16,12 +15,7 @@ public static class ScoreboardScene
     public const string Name = "Scoreboard";
     static readonly string[] Bots = { "Ace", "Baron", "Comet", "Dart", "Eagle", "Falcon" };
 
-    public static void Open()
-    {
-        Engine.AddScene(Name, Build);
-        SceneManager.LoadScene(Name);
-        Engine.Frame(0f);
-    }
+    public static void Open() => Program.OpenScene(Name, Build);
 
     static void Build()
     {

@@ -11,17 +11,6 @@ public class RunnerTests : World
         Engine.Frame(Program.FrameTime);
     }
 
-    static void Drag(params float[] xs)
-    {
-        foreach (var x in xs)
-        {
-            Input.SetMouse(true, new Vector3(x, 500, 0));
-            Engine.Frame(Program.FrameTime);
-        }
-        Input.SetMouse(false, new Vector3(xs.Last(), 500, 0));
-        Engine.Frame(Program.FrameTime);
-    }
-
     // J1: nothing moves or scores before the tap; the tap hides the prompt and tutorial and starts the kart.
     [Fact]
     public void TapStartsTheRun()
@@ -30,7 +19,7 @@ public class RunnerTests : World
         Assert.Equal(0f, Kart.transform.position.z);
         Assert.Equal("0", Label("scoreText"));
 
-        Tap();
+        Program.Tap();
         Assert.False(Shown("tapToPlay") || Shown("slidingFingerTut") || Shown("detectPreTap"));
         Assert.True(Shown("pauseButton"));
         Assert.False(GameManager.startTap);
@@ -43,22 +32,22 @@ public class RunnerTests : World
     [Fact]
     public void DragSteersTheVisual()
     {
-        Tap();
-        Drag(540, 486);
+        Program.Tap();
+        Program.Drag(540, 486);
         Assert.Equal(-0.75f, Visual.localPosition.x, 4);
-        Drag(540, 648);
+        Program.Drag(540, 648);
         Assert.Equal(0.75f, Visual.localPosition.x, 4);
     }
 
     [Fact]
     public void SteeringIsClampedToTheRoadEdges()
     {
-        Tap();
-        Drag(1000, 500, 0);
+        Program.Tap();
+        Program.Drag(1000, 0);
         Assert.Equal(-3.4f, Visual.localPosition.x, 4);
-        Drag(0, 1080, 1080);
+        Program.Drag(0, 1080);
         Assert.Equal(3.4f, Visual.localPosition.x, 4);
-        Drag(540, 530);
+        Program.Drag(540, 530);
         Assert.Equal(3.4f - 10f / 1080 * 15, Visual.localPosition.x, 4);
     }
 
@@ -66,7 +55,7 @@ public class RunnerTests : World
     [Fact]
     public void ScoreAndHighScoreFollowThePlay()
     {
-        Tap();
+        Program.Tap();
         Run(1f);
         int score = GameManager.score;
         Assert.InRange(score, 9, 11);
@@ -89,7 +78,7 @@ public class RunnerTests : World
         Assert.Equal(" ", plusOne.scoreText.text);
         plusOne.AddScore(5);
         Assert.Equal("+5", plusOne.scoreText.text);
-        Tap();
+        Program.Tap();
         int before = GameManager.score;
         Run(0.5f);
         Assert.Equal(0, (GameManager.score - before) % 5);
@@ -100,7 +89,7 @@ public class RunnerTests : World
     [Fact]
     public void PauseHoldsEverythingUntilPlay()
     {
-        Tap();
+        Program.Tap();
         Run(0.5f);
         Kart.Pause();
         Assert.False(Shown("pauseButton"));
@@ -165,7 +154,7 @@ public class RunnerTests : World
     [Fact]
     public void DeathShowsTheInterstitialAndTheOverlay()
     {
-        Tap();
+        Program.Tap();
         string printed = Printed(RunToDeath);
         Assert.True(Visual.localPosition.y < -4.4f);
         Assert.Contains("[ad] interstitial shown", printed);
@@ -193,11 +182,11 @@ public class RunnerTests : World
     [Fact]
     public void RewardedVideoRevivesAndTheTapContinues()
     {
-        Tap();
+        Program.Tap();
         RunToDeath();
-        Tap();
+        Program.Tap();
         Run(0.05f);
-        Tap();
+        Program.Tap();
         RunToDeath();
         Assert.True(Shown("revivePanel"));
         var (z, score) = (Kart.transform.position.z, GameManager.score);
@@ -220,10 +209,10 @@ public class RunnerTests : World
     [Fact]
     public void TapAfterDeathRestartsWithTheBestKept()
     {
-        Tap();
+        Program.Tap();
         RunToDeath();
         int best = PlayerPrefs.GetInt("HighScore");
-        Tap();
+        Program.Tap();
         Run(0.1f);
         Assert.Single(GameObject.FindGameObjectsWithTag("Game Manager"));
         Assert.Equal("gameManagerDDOL", GameManager.name);
@@ -235,7 +224,7 @@ public class RunnerTests : World
         GameManager.ActivateTapGameObject(false);
         Assert.False(Shown("detectPreTap"));
         GameManager.ActivateTapGameObject(true);
-        Tap();
+        Program.Tap();
         Run(0.5f);
         Assert.True(Kart.transform.position.z > 0);
         Assert.Equal(GameManager.score.ToString(), Label("scoreText"));
@@ -249,9 +238,9 @@ public class RunnerTests : World
         var ads = AdsManager.GetInstance();
         Assert.Same(ads, AdsManager.GetInstance());
         Assert.Equal("GameManagers", ads.transform.parent.name);
-        Tap();
+        Program.Tap();
         RunToDeath();
-        Tap();
+        Program.Tap();
         Run(0.1f);
         Assert.Same(ads, AdsManager.GetInstance());
         Assert.Single(Object.FindObjectsOfType<AdsManager>());

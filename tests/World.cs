@@ -31,13 +31,6 @@ public abstract class World : IDisposable
     protected static bool Shown(string name) => GameObject.Find(name) != null;
     protected static string Label(string name) => Find<Text>(name).text;
 
-    // The overlay's button call; the engine acts on it in the next frame.
-    protected static void Tap()
-    {
-        Find<SIREN_detectPreTap_V1>("detectPreTap").TapToPlayOrContinue();
-        Engine.Frame(Program.FrameTime);
-    }
-
     protected static void RunToDeath()
     {
         for (int i = 0; Kart.alive && i < 2400; i++)
