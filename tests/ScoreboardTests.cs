@@ -49,6 +49,14 @@ public class ScoreboardTests : World
         Assert.Equal("SlotFadeInAnimation", slots[0].clip);
         Assert.Equal("SlotFadeInAnimationPlayer", slots[4].clip);
         Assert.Equal("You", Find<Text>("label").text);
+
+        // A new descriptor for a player who has a slot keeps that slot: no fade, no second slot.
+        var ranking = Object.FindObjectOfType<RankingController>();
+        ranking.gameObject.SetActive(false);
+        ranking.PlayersToDisplayInScoreboard[1] = PlayerDescriptor.GetForBot(GameObject.Find("Ace"));
+        Run(0.1f);
+        Assert.Equal(new[] { "Ace", "Baron", "Comet", "Dart", "You" }, Names());
+        Assert.Equal("SlotFadeInAnimation", ScoreboardScene.Slots()[0].clip);
     }
 
     [Fact]

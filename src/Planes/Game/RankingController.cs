@@ -78,7 +78,7 @@ namespace Planes.Game
             }
         }
 
-        // One descriptor per player, kept, since the scoreboard compares them by reference.
+        // One descriptor per player, kept across frames.
         private PlayerDescriptor GetDescriptor(PlayerData player)
         {
             if (!descriptors.ContainsKey(player))
