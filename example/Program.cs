@@ -102,9 +102,11 @@ public static class Program
             Frame();
     }
 
-    // A tap on the overlay: its button calls TapToPlayOrContinue; the engine acts on it in the next frame.
+    // A tap on the overlay, a moment after it shows (it lets no tap through for its first 0.125 s): its
+    // button calls TapToPlayOrContinue; the engine acts on it in the next frame.
     public static void Tap()
     {
+        Run(0.15f);
         GameObject.Find("detectPreTap").GetComponent<SIREN_detectPreTap_V1>().TapToPlayOrContinue();
         Frame();
     }

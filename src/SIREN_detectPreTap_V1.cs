@@ -29,7 +29,7 @@ public class SIREN_detectPreTap_V1 : MonoBehaviour
         if (!firstEnable)
             _tapToContinue.gameObject.SetActive(true);
 
-        bufferTime = false; StartCoroutine(BufferTime()); bufferTime = true;
+        bufferTime = false; StartCoroutine(BufferTime());
     }
 
     void Update()
