@@ -5,7 +5,7 @@ using Xunit;
 
 public class ObstaclesTests : World
 {
-    // J5: one spawn per 0.05 s from scene start, each placed beyond the last, named by kind and count, 61 at most.
+    // One spawn per 0.05 s from scene start, each placed beyond the last, named by kind and count, 61 at most.
     [Fact]
     public void GeneratorSpawnsNamedObstaclesAheadUpToItsCap()
     {

@@ -11,7 +11,7 @@ public class RunnerTests : World
         Engine.Frame(Program.FrameTime);
     }
 
-    // J1: nothing moves or scores before the tap; the tap hides the prompt and tutorial and starts the kart.
+    // Nothing moves or scores before the tap; the tap hides the prompt and tutorial and starts the kart.
     [Fact]
     public void TapStartsTheRun()
     {
@@ -28,7 +28,7 @@ public class RunnerTests : World
         Assert.Equal(z + Kart.speed, Kart.transform.position.z, 3);
     }
 
-    // J2: a drag moves the visual by its share of the screen width times 15, leftward to negative x.
+    // A drag moves the visual by its share of the screen width times 15, leftward to negative x.
     [Fact]
     public void DragSteersTheVisual()
     {
@@ -51,7 +51,7 @@ public class RunnerTests : World
         Assert.Equal(3.4f - 10f / 1080 * 15, Visual.localPosition.x, 4);
     }
 
-    // J3: ten points a second while playing; the best follows at once and outlives the program.
+    // Ten points a second while playing; the best follows at once and outlives the program.
     [Fact]
     public void ScoreAndHighScoreFollowThePlay()
     {
@@ -85,7 +85,7 @@ public class RunnerTests : World
         Assert.InRange(GameManager.score - before, 20, 30);
     }
 
-    // J4: the buttons swap, and the kart, the score, the spin and the sweep hold while paused.
+    // The buttons swap, and the kart, the score, the spin and the sweep hold while paused.
     [Fact]
     public void PauseHoldsEverythingUntilPlay()
     {
@@ -107,7 +107,7 @@ public class RunnerTests : World
         Assert.True(Kart.transform.position.z > held.Item1.z);
     }
 
-    // J6: the distance test hurts while overlapping and stops when clear; one left behind is removed and replaced.
+    // The distance test hurts while overlapping and stops when clear; one left behind is removed and replaced.
     [Fact]
     public void DistanceHitSinksTheVisualAndRetiresObstaclesLeftBehind()
     {
@@ -130,7 +130,7 @@ public class RunnerTests : World
         Assert.Contains(Obstacles(), o => o.name.EndsWith("62"));
     }
 
-    // J6: a trigger hurts on every frame of its stay and stops on exit; AutoDestroy removes what is left behind.
+    // A trigger hurts on every frame of its stay and stops on exit; AutoDestroy removes what is left behind.
     [Fact]
     public void TriggerHitsAndAutoDestroy()
     {
@@ -150,7 +150,7 @@ public class RunnerTests : World
         Assert.True(moving == null);
     }
 
-    // J7: the first death stops the kart, shows the interstitial, preloads the video and brings the overlay back.
+    // The first death stops the kart, shows the interstitial, preloads the video and brings the overlay back.
     [Fact]
     public void DeathShowsTheInterstitialAndTheOverlay()
     {
@@ -178,7 +178,7 @@ public class RunnerTests : World
         Assert.Contains("[ad] interstitial shown", Printed(ads.Death));
     }
 
-    // J8: the video revives the kart in place; the next tap goes on with the same run.
+    // The video revives the kart in place; the next tap goes on with the same run.
     [Fact]
     public void RewardedVideoRevivesAndTheTapContinues()
     {
@@ -205,7 +205,7 @@ public class RunnerTests : World
         Assert.True(GameManager.score > score);
     }
 
-    // J9: a tap after a death reloads the scene; the persistent manager keeps the best and rebinds to the new UI.
+    // A tap after a death reloads the scene; the persistent manager keeps the best and rebinds to the new UI.
     [Fact]
     public void TapAfterDeathRestartsWithTheBestKept()
     {
@@ -230,7 +230,7 @@ public class RunnerTests : World
         Assert.Equal(GameManager.score.ToString(), Label("scoreText"));
     }
 
-    // J10: one AdsManager, under the persistent GameManagers object, kept across a reload.
+    // One AdsManager, under the persistent GameManagers object, kept across a reload.
     [Fact]
     public void AdsManagerIsMadeOnceFromItsPrefab()
     {
@@ -253,7 +253,7 @@ public class RunnerTests : World
         Assert.Contains("Prefab for game manager AdsManager is not found", Printed(() => Assert.True(AdsManager.GetInstance() == null)));
     }
 
-    // J10: the interstitial and the video each need a load before they show; ShowVideo(callback) gets the outcome.
+    // The interstitial and the video each need a load before they show; ShowVideo(callback) gets the outcome.
     [Fact]
     public void AdsShowOnlyOnceLoaded()
     {

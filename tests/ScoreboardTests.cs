@@ -19,7 +19,7 @@ public class ScoreboardTests : World
 
     static string[] Names() => ScoreboardScene.Slots().Select(s => s.name).ToArray();
 
-    // J12: the five furthest by z, ranked from 1, each player keeping one descriptor; the local player
+    // The five furthest by z, ranked from 1, each player keeping one descriptor; the local player
     // outside them is added under its own rank.
     [Fact]
     public void RankingListsTheFiveFurthestAndTheLocalPlayerUnderItsOwnRank()
@@ -37,7 +37,7 @@ public class ScoreboardTests : World
         Assert.Same(you, players[7]);
     }
 
-    // J13: one slot per ranked player, 37.5 apart by rank, the three medal backgrounds, fade-in by bot or player.
+    // One slot per ranked player, 37.5 apart by rank, the three medal backgrounds, fade-in by bot or player.
     [Fact]
     public void ScoreboardShowsOneSlotPerRankedPlayer()
     {
@@ -69,7 +69,7 @@ public class ScoreboardTests : World
         Assert.Equal(6, ScoreboardScene.Slots().Length);
     }
 
-    // J13: a rank change moves the slot to its new place and gives it the new rank's label and background.
+    // A rank change moves the slot to its new place and gives it the new rank's label and background.
     [Fact]
     public void RankChangeMovesTheSlot()
     {
@@ -83,7 +83,7 @@ public class ScoreboardTests : World
         Assert.Equal(-37.5f, ScoreboardScene.Slots()[1].y);
     }
 
-    // J13: a player who drops out has its slot fade away, then removed.
+    // A player who drops out has its slot fade away, then removed.
     [Fact]
     public void DroppedPlayersSlotFadesAwayAndIsRemoved()
     {
