@@ -21,11 +21,11 @@ public class AutoDestroy : MonoBehaviour {
 	{
 		if(playerController.alive)
 		{
-			Vector3 v1 = playerVisualTransform.position;
-			Vector3 v2 = transform.position;
+			Vector3 playerPosition = playerVisualTransform.position;
+			Vector3 objectPosition = transform.position;
 			// Flattening Y keeps height differences from affecting the distance.
-			v2.y = v1.y;
-			Vector3 diff = v2-v1;
+			objectPosition.y = playerPosition.y;
+			Vector3 diff = objectPosition-playerPosition;
 			curDistance = diff.magnitude;
 			Vector3 diffNormalized = diff.normalized;
 			dot = Vector3.Dot(diffNormalized,playerTransform.forward);

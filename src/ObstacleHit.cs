@@ -44,10 +44,10 @@ public class ObstacleHit : MonoBehaviour {
 	{
 		if(playerController.alive)
 		{
-			Vector3 v1 = playerVisualTransform.position;
-			Vector3 v2 = transform.position;
-			v2.y = v1.y;
-			Vector3 diff = v2-v1;
+			Vector3 playerPosition = playerVisualTransform.position;
+			Vector3 objectPosition = transform.position;
+			objectPosition.y = playerPosition.y;
+			Vector3 diff = objectPosition-playerPosition;
 			curDistance = diff.magnitude;
 			// The 0.25 shrink lets a slight overlap pass without a hit; radius 1 with a player
 			// radius of 1 hits only under 1.75.

@@ -41,90 +41,90 @@ public class ObstaclesGenerator : MonoBehaviour {
 	/// </summary>
 	int GetPrefabToInstanciate()
 	{
-		int val = 0;
+		int prefabIndex = 0;
 		float rand = Random.Range(0f,100f);
 		switch (GetGamePlaySequence())
 		{
 			case 1:	
 				if(rand < 70)
 				{
-					val = 0;
+					prefabIndex = 0;
 				}
 				else if (rand < 80)
 				{
-					val = 1;
+					prefabIndex = 1;
 				}
 				else if (rand < 90)
 				{
-					val = 2;
+					prefabIndex = 2;
 				}
 				else
 				{
-					val = 3;
+					prefabIndex = 3;
 					//moving obstacle
 				}
 				break;
 			case 2:
 				if(rand < 40)
 				{
-					val = 0;
+					prefabIndex = 0;
 				}
 				else if (rand < 80)
 				{
-					val = 1;
+					prefabIndex = 1;
 				}
 				else if (rand < 90)
 				{
-					val = 2;
+					prefabIndex = 2;
 				}
 				else
 				{
-					val = 3;
+					prefabIndex = 3;
 					//moving obstacle
 				}
 				break;
 			case 3:
 				if(rand < 20)
 				{
-					val = 0;
+					prefabIndex = 0;
 				}
 				else if (rand < 50)
 				{
-					val = 1;
+					prefabIndex = 1;
 				}
 				else if (rand < 90)
 				{
-					val = 2;
+					prefabIndex = 2;
 				}
 				else
 				{
-					val = 3;
+					prefabIndex = 3;
 					//moving obstacle
 				}
 				break;
 			default:
 				if(rand < 15)
 				{
-					val = 0;
+					prefabIndex = 0;
 				}
 				else if (rand < 30)
 				{
-					val = 1;
+					prefabIndex = 1;
 				}
 				else if (rand < 80)
 				{
-					val = 2;
+					prefabIndex = 2;
 				}
 				else
 				{
-					val = 3;
+					prefabIndex = 3;
 					//moving obstacle
 				}
 				
 				break;
 		}
 
-		return val;
+		return prefabIndex;
 	}
 
 	/// <summary>
@@ -162,14 +162,14 @@ public class ObstaclesGenerator : MonoBehaviour {
 			gamePlaySequence++;
 		}
 
-		int val = GetPrefabToInstanciate();
+		int prefabIndex = GetPrefabToInstanciate();
 		Vector3 genPos = genTransform.position;
 		float rand = Random.Range(-3f,3f);
 		genPos += genTransform.right * rand;
 
 		// Big obstacles advance the spawn line by 8 units and others by 4, so each obstacle is
 		// placed beyond the last.
-		if(val == 2)
+		if(prefabIndex == 2)
 		{
 			genPos.z = currentSpawnerZPosition + 8f;
 			currentSpawnerZPosition += 8;
@@ -180,22 +180,22 @@ public class ObstaclesGenerator : MonoBehaviour {
 			currentSpawnerZPosition += 4;
 		}
 		
-		if(val == 3)
+		if(prefabIndex == 3)
 		{
 			// The moving obstacle is centred; its child Move component drives the lateral sweep.
 			genPos.x = 0;
 			genPos.y = 0;
 		}
 
-		GameObject obstacleGO = Instantiate(obstaclesPrefab[val], genPos, genTransform.localRotation) as GameObject;
+		GameObject obstacleGO = Instantiate(obstaclesPrefab[prefabIndex], genPos, genTransform.localRotation) as GameObject;
 		
-		if(val == 3)
+		if(prefabIndex == 3)
 		{
 			// Needs a Move component in the prefab's children; without one this call throws.
 			obstacleGO.GetComponentInChildren<Move>().SetStartZPosition(genPos.z);
 		}
 		
-		switch (val)
+		switch (prefabIndex)
 		{
 			case 0: obstacleGO.name = "Obstacle Mini" + nbObstaclesSpawned;
 			break;

@@ -121,17 +121,17 @@ namespace Planes.UI
 
         private IEnumerator MoveSlot()
         {
-            Vector3 targetY = GetPositionToMoveTo();
+            Vector3 targetPosition = GetPositionToMoveTo();
 
             // A lerp by a deltaTime fraction eases in but never lands exactly, so it stops within
             // 0.2 and snaps to the target.
-            while (Vector3.Distance(transform.localPosition, targetY) > 0.2f)
+            while (Vector3.Distance(transform.localPosition, targetPosition) > 0.2f)
             {
-                transform.localPosition = Vector3.Lerp(transform.localPosition, targetY, Time.deltaTime * speedMovement);
+                transform.localPosition = Vector3.Lerp(transform.localPosition, targetPosition, Time.deltaTime * speedMovement);
                 yield return null;
             }
 
-            transform.localPosition = targetY;
+            transform.localPosition = targetPosition;
         }
     }
 }
