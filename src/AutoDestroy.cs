@@ -27,8 +27,7 @@ public class AutoDestroy : MonoBehaviour {
 			objectPosition.y = playerPosition.y;
 			Vector3 diff = objectPosition-playerPosition;
 			curDistance = diff.magnitude;
-			Vector3 diffNormalized = diff.normalized;
-			dot = Vector3.Dot(diffNormalized,playerTransform.forward);
+			dot = Vector3.Dot(diff.normalized,playerTransform.forward);
 			// A negative dot means the object lies behind the player's facing direction.
 			if(dot < 0 && curDistance > 10)
 				Destroy(gameObject);

@@ -27,7 +27,7 @@ public class BaseGameManager<T> : MonoBehaviour where T:BaseGameManager<T> {
                     GameObject.DontDestroyOnLoad(managerGO);
                 }
                     
-                GameObject goInst = (GameObject)GameObject.Instantiate(prefab);
+                GameObject goInst = GameObject.Instantiate(prefab);
                 goInst.transform.parent = managerGO.transform;
                 s_instance = goInst.GetComponent<T>();
             }

@@ -52,8 +52,7 @@ public class ObstacleHit : MonoBehaviour {
 			// The 0.25 shrink lets a slight overlap pass without a hit; radius 1 with a player
 			// radius of 1 hits only under 1.75.
 			radiusSum = collisionRadius + playerController.collisionRadius - 0.25f;
-			Vector3 diffNormalized = diff.normalized;
-			dot = Vector3.Dot(diffNormalized,playerTransform.forward);
+			dot = Vector3.Dot(diff.normalized,playerTransform.forward);
 			if(curDistance < radiusSum)
 			{
 				isHurting = true;

@@ -49,8 +49,7 @@ public class ObstaclePhysiqueCollision : MonoBehaviour {
 			objectPosition.y = playerPosition.y;
 			Vector3 diff = objectPosition-playerPosition;
 			curDistance = diff.magnitude;
-			Vector3 diffNormalized = diff.normalized;
-			dot = Vector3.Dot(diffNormalized,playerTransform.forward);
+			dot = Vector3.Dot(diff.normalized,playerTransform.forward);
 			// Same rule as elsewhere: behind the player and more than 10 units away on the
 			// flattened plane.
 			if(dot < 0 && curDistance > 10)

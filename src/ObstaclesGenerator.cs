@@ -187,7 +187,7 @@ public class ObstaclesGenerator : MonoBehaviour {
 			genPos.y = 0;
 		}
 
-		GameObject obstacleGO = Instantiate(obstaclesPrefab[prefabIndex], genPos, genTransform.localRotation) as GameObject;
+		GameObject obstacleGO = Instantiate(obstaclesPrefab[prefabIndex], genPos, genTransform.localRotation);
 		
 		if(prefabIndex == 3)
 		{

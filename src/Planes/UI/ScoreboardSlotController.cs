@@ -114,9 +114,7 @@ namespace Planes.UI
             // rank 6.
             float newY = (currentRank <= 5) ? (currentRank - 1) * offsetY : 5 * offsetY;
 
-            Vector3 newPosition = new Vector3(0, newY, 0);
-
-            return newPosition;
+            return new Vector3(0, newY, 0);
         }
 
         private IEnumerator MoveSlot()
