@@ -74,7 +74,7 @@ namespace Planes.UI
             if (currentRank != lastRank)
             {
                 // A bot dropping below fifth place does not move.
-                if (PlayerDescriptor.isBot && currentRank > 5)
+                if (PlayerDescriptor.isBot && currentRank > ScoreboardController.scoreboardCapacity)
                 {
                     return;
                 }
@@ -112,7 +112,7 @@ namespace Planes.UI
         {
             // For example, rank 1 gives 0, rank 3 gives -75, and rank 8 gives -187.5, the same as
             // rank 6.
-            float newY = (currentRank <= 5) ? (currentRank - 1) * offsetY : 5 * offsetY;
+            float newY = (currentRank <= ScoreboardController.scoreboardCapacity) ? (currentRank - 1) * offsetY : ScoreboardController.scoreboardCapacity * offsetY;
 
             return new Vector3(0, newY, 0);
         }
