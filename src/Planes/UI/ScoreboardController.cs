@@ -42,8 +42,8 @@ namespace Planes.UI
             {
                 PlayerDescriptor playerDescriptor = playerWithRanking.Value;
 
-                // The match is by PlayerData ID, not reference, here and when fading below, so a new
-                // descriptor for the same player reuses and keeps its slot.
+                // The match is by PlayerData ID, not reference, here and, through the same lookup,
+                // when fading below, so a new descriptor for the same player reuses and keeps its slot.
                 var existingPlayerSlot = GetPlayerScoreboardSlot(playerDescriptor);
 
                 if (existingPlayerSlot != null)
@@ -59,7 +59,7 @@ namespace Planes.UI
 
             // Fade away players that aren't in the scoreboard anymore
             List<ScoreboardSlotController> slotsOutOfScoreboard = this.scoreboardSlots
-                .Where(slot => !playersToDisplayInScoreboard.Values.Any(descriptor => descriptor.playerData.GetID() == slot.PlayerDescriptor.playerData.GetID()))
+                .Where(slot => !playersToDisplayInScoreboard.Values.Any(descriptor => GetPlayerScoreboardSlot(descriptor) == slot))
                 .ToList();
 
             foreach (var slot in slotsOutOfScoreboard)
